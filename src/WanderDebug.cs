@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class WanderDebug : MonoBehaviour
+{
+    public AiWander wander;
+
+    void Update()
+    {
+    }
+}
