@@ -1,0 +1,9 @@
+/*
+ * The player stats a shop entry can upgrade.
+ */
+public enum UpgradeTypes
+{
+    Speed,
+    Strength,
+    Health
+}
