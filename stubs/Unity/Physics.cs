@@ -100,6 +100,7 @@ namespace UnityEngine
             foreach (var body in Object.FindObjectsOfType<Rigidbody>().Where(b => !b.isKinematic))
             {
                 float dt = Time.fixedDeltaTime;
+                var start = body.transform.position;
                 if (body.useGravity) body.velocity += gravity * dt;
                 body.velocity = body.velocity * Math.Max(0f, 1f - body.drag * dt);
                 body.transform.position += body.velocity * dt;
@@ -109,7 +110,7 @@ namespace UnityEngine
                     foreach (var other in colliders.Where(c => !c.isTrigger && c != own && (c.attachedRigidbody == null || c.attachedRigidbody.isKinematic)))
                     {
                         if (other.attachedRigidbody == body || !Touch(own, other, 0)) continue;
-                        PushOut(body, own, other);
+                        PushOut(body, own, other, start);
                     }
                 }
             }
@@ -144,7 +145,8 @@ namespace UnityEngine
             contacts = now;
         }
 
-        static void PushOut(Rigidbody body, Collider own, Collider other)
+        // Out along the axis of least overlap, on the side the body came from.
+        static void PushOut(Rigidbody body, Collider own, Collider other, Vector3 start)
         {
             int best = 0;
             float depth = float.MaxValue;
@@ -153,7 +155,9 @@ namespace UnityEngine
                 float d = Math.Min(Axis(own.Max, i) - Axis(other.Min, i), Axis(other.Max, i) - Axis(own.Min, i));
                 if (d < depth) { depth = d; best = i; }
             }
-            float sign = Axis(own.Center, best) >= Axis(other.Center, best) ? 1 : -1;
+            var from = own.Center - (body.transform.position - start);
+            float sign = Axis(from, best) >= Axis(other.Center, best) ? 1 : -1;
+            depth = sign > 0 ? Axis(other.Max, best) - Axis(own.Min, best) : Axis(own.Max, best) - Axis(other.Min, best);
             body.transform.position += Unit(best, sign * depth);
             if (Axis(body.velocity, best) * sign < 0) body.velocity -= Unit(best, Axis(body.velocity, best));
         }
