@@ -74,6 +74,7 @@ public static class Program
                     Engine.keys.Add(Key(words[1]));
                     Frames(frame);
                     Engine.keys.Remove(Key(words[1]));
+                    Frames(frame);
                     break;
                 case "look":
                     Engine.mouseDelta = new Vector2(Number(1), Number(2));
