@@ -39,9 +39,10 @@ public static class Program
         for (int i = 0; i < count && !Engine.quit; i++)
         {
             Engine.Frame(frame);
+            if (!paced) continue;
             due += frame;
             double ahead = due - clock.Elapsed.TotalSeconds;
-            if (paced && ahead > 0) Thread.Sleep(TimeSpan.FromSeconds(ahead));
+            if (ahead > 0) Thread.Sleep(TimeSpan.FromSeconds(ahead));
         }
     }
 
