@@ -25,7 +25,6 @@ public class Difficulty : MonoBehaviour
     void Awake()
     {
         DifInstance = this;
-        hardMode = false;
     }
     // Start is called before the first frame update
     void Start()

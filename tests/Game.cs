@@ -41,6 +41,7 @@ public static class Game
         Time.timeScale = 1;
         BoxSpawner.tempBool = true;
         Login.didLogin = false;
+        Difficulty.hardMode = false;
         typeof(ShopManager).GetField("canBuy", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         PlayerPrefs.SetFloat("Sens", 0);
         CinemachinePovEx.horizontalSpeed = CinemachinePovEx.verticalSpeed = 10;

@@ -122,14 +122,17 @@ public class MenuTests
     }
 
     [Fact]
-    public void Difficulty_button_toggles_hard_mode()
+    public void Difficulty_button_toggles_hard_mode_which_doubles_the_level()
     {
         Account("dora");
-        Game.Do("click StartButton", "click DifficultyButton");
+        Game.Do("click StartButton", "click DifficultyButton", "click DifficultyButton");
+        Assert.False(Difficulty.hardMode);
+        Game.Do("click DifficultyButton");
         Assert.True(Difficulty.hardMode);
         Assert.StartsWith("Twice the challenge", Game.Text("DifficultyText"));
-        Game.Do("click DifficultyButton");
-        Assert.False(Difficulty.hardMode);
+        Game.Do("click Level1Button", "wait 0.1");
+        Assert.Equal(6, Difficulty.enemyPerWave);
+        Assert.Equal(10, ScoreManager.maxDelivery);
     }
 
     [Fact]
