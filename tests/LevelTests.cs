@@ -83,6 +83,8 @@ public class LevelTests
         Assert.True(Vector3.Distance(Camera.main.transform.position, Game.Find("PlayerEyeLevel").transform.position) < 0.01f);
         Game.Do("look 0 100000", "wait 0.1");
         Assert.InRange(Vector3.Angle(Camera.main.transform.forward, Vector3.up), 4.5f, 5.5f);
+        Game.Do("look -270 0", "wait 20");
+        Assert.InRange(Vector3.Angle(Player.forward, Vector3.forward), 29.5f, 30.5f);
     }
 
     [Fact]
