@@ -112,6 +112,7 @@ public static class Program
     static void Show()
     {
         foreach (var text in Object.FindObjectsOfType<TMP_Text>().Where(t => t.enabled)) Console.WriteLine($"{text.name}: {text.text}");
+        foreach (var field in Object.FindObjectsOfType<TMP_InputField>().Where(f => f.enabled)) Console.WriteLine($"{field.name}: {field.text}");
         foreach (var r in Object.FindObjectsOfType<Renderer>()) Console.WriteLine($"{r.name} {r.transform.position} {r.material.color}");
         var player = GameObject.FindGameObjectWithTag("Player");
         if (player) Console.WriteLine($"player {player.transform.position}");
