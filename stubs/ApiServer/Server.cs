@@ -44,11 +44,12 @@ namespace ApiServer
                 while (listener.IsListening)
                 {
                     var context = await listener.GetContextAsync();
-                    string body = new StreamReader(context.Request.InputStream).ReadToEnd();
+                    string body = await new StreamReader(context.Request.InputStream).ReadToEndAsync();
                     var form = body.Split('&', StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split('=', 2))
                         .ToDictionary(p => WebUtility.UrlDecode(p[0]), p => p.Length > 1 ? WebUtility.UrlDecode(p[1]) : "");
                     byte[] answer = Encoding.UTF8.GetBytes(Answer(context.Request.Url.Query.TrimStart('?'), form));
-                    context.Response.OutputStream.Write(answer);
+                    context.Response.KeepAlive = false;
+                    await context.Response.OutputStream.WriteAsync(answer);
                     context.Response.Close();
                 }
             });
