@@ -19,6 +19,8 @@ public static class Game
     {
         if (server == null)
         {
+            // The test thread blocks a pool thread while frames run, so keep others ready for HTTP.
+            System.Threading.ThreadPool.SetMinThreads(8, 8);
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -32,7 +34,7 @@ public static class Game
             RestAPI.loginURL = api + "login";
             RestAPI.registerURL = api + "register";
             // The first exchange warms HTTP up, so the game's 300 ms waits hold from the first test on.
-            var warmUp = UnityEngine.Networking.UnityWebRequest.Get(RestAPI.getUsersURL).SendWebRequest();
+            var warmUp = UnityEngine.Networking.UnityWebRequest.Post(RestAPI.getDataURL, new WWWForm()).SendWebRequest();
             while (!warmUp.isDone) System.Threading.Thread.Sleep(10);
         }
         Program.paced = paced;
