@@ -17,11 +17,14 @@ public class EnemyTests
         return enemy;
     }
 
+    // Throws the box at the enemy and runs frames until the hit lands.
     static void Hit(GameObject box, GameObject enemy)
     {
+        var health = enemy.GetComponent<AiHealth>();
+        float before = health.currentHealth;
         box.transform.position = enemy.transform.position + new Vector3(0, 1, -1.5f);
         box.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 10);
-        Game.Do("wait 0.2");
+        for (int i = 0; i < 20 && health.currentHealth == before; i++) Game.Do("wait 0.016");
     }
 
     [Fact]
@@ -67,7 +70,7 @@ public class EnemyTests
     }
 
     [Fact]
-    public void Boxes_stun_then_kill_an_enemy_for_score_and_credits()
+    public void Boxes_stun_and_bounce_then_kill_an_enemy_for_score_and_credits()
     {
         Game.Load("Test1");
         var enemy = Zombie(0, 5, 0);
@@ -76,6 +79,7 @@ public class EnemyTests
         Hit(box, enemy);
         Assert.Equal(20, enemy.GetComponent<AiHealth>().currentHealth);
         Assert.Equal(AiStateId.Stunned, State(enemy));
+        Assert.True(box.GetComponent<Rigidbody>().velocity.z > 3);
         Hit(box, enemy);
         Assert.False(enemy);
         Assert.InRange(ScoreManager.score - score, 100, 349);
