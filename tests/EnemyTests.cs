@@ -57,10 +57,12 @@ public class EnemyTests
     }
 
     [Fact]
-    public void Sensor_does_not_see_through_the_wall()
+    public void Sensor_sees_in_its_cone_but_not_behind_it_or_through_the_wall()
     {
         Game.Load("Test1");
         var sensor = Zombie(0, 4, 0).GetComponent<AiSensor>();
+        Game.Do("wait 0.5");
+        Assert.False(sensor.canSeeThePlayer);
         Player.position = new Vector3(0, 1, 12);
         Game.Do("wait 0.5");
         Assert.False(sensor.canSeeThePlayer);
