@@ -13,18 +13,13 @@ namespace UnityEngine.InputSystem
         static readonly List<InputAction> live = new List<InputAction>();
         readonly List<string> bindings = new List<string>();
         readonly Dictionary<string, string> parts = new Dictionary<string, string>();
-        bool pressed;
+        bool enabled, pressed;
 
-        public string name { get; }
-        public InputActionType type { get; }
-        public bool enabled { get; private set; }
         public bool triggered { get; private set; }
         public event Action<CallbackContext> performed;
 
         public InputAction(string name = null, InputActionType type = InputActionType.Value, string binding = null)
         {
-            this.name = name;
-            this.type = type;
             if (binding != null) bindings.Add(binding);
         }
 
@@ -71,15 +66,12 @@ namespace UnityEngine.InputSystem
                 action.triggered = now && !action.pressed;
                 action.pressed = now;
                 if (!action.triggered) continue;
-                try { action.performed?.Invoke(new CallbackContext { action = action }); }
+                try { action.performed?.Invoke(new CallbackContext()); }
                 catch (Exception e) { Engine.Report(e); }
             }
         }
 
-        public struct CallbackContext
-        {
-            public InputAction action { get; internal set; }
-        }
+        public struct CallbackContext { }
 
         public struct CompositeSyntax
         {
