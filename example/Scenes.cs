@@ -6,6 +6,7 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.Events;
+using UnityEngine.InputSystem;
 using UnityEngine.UI;
 
 public static class Scenes
@@ -64,7 +65,7 @@ public static class Scenes
         return button;
     }
 
-    static T Solid<T>(GameObject go, Vector3 size, bool trigger = false) where T : Collider
+    static T Shape<T>(GameObject go, Vector3 size, bool trigger = false) where T : Collider
     {
         var collider = go.AddComponent<T>();
         if (collider is BoxCollider box) box.size = size;
@@ -168,44 +169,44 @@ public static class Scenes
 
         var floor = Make("Floor", null, 0, -0.5f, 0);
         floor.layer = 8;
-        Solid<BoxCollider>(floor, new Vector3(40, 1, 40));
+        Shape<BoxCollider>(floor, new Vector3(40, 1, 40));
         var wall = Make("Wall", null, 0, 1.5f, 8);
         wall.layer = 7;
-        Solid<BoxCollider>(wall, new Vector3(6, 3, 0.5f));
+        Shape<BoxCollider>(wall, new Vector3(6, 3, 0.5f));
         for (int i = 0; i < 4; i++)
         {
             var table = Make($"Table {i + 1}", null, -6 + 4 * i, 0.5f, 4);
             table.tag = "Table";
-            Solid<BoxCollider>(table, new Vector3(1.5f, 1, 1.5f));
+            Shape<BoxCollider>(table, new Vector3(1.5f, 1, 1.5f));
         }
         for (int i = 0; i < 4; i++)
         {
             var section = Make($"Section {i + 1}", null, -9 + 6 * i, 1, -6);
             section.tag = "Section";
-            Solid<BoxCollider>(section, new Vector3(3, 2, 3), true);
+            Shape<BoxCollider>(section, new Vector3(3, 2, 3), true);
             section.AddComponent<ObjectiveCollison>();
         }
         var extract = Make("ExtractPoint", null, 0, 1, -14);
         extract.tag = "ExtractPoint";
-        Solid<BoxCollider>(extract, new Vector3(3, 2, 3), true);
+        Shape<BoxCollider>(extract, new Vector3(3, 2, 3), true);
         extract.AddComponent<ExtractTrigger>();
         Make("SpawnLoc 1", null, -15, 0, 15).tag = "SpawnLoc";
         Make("SpawnLoc 2", null, 15, 0, 15).tag = "SpawnLoc";
         var crawl = Make("CrawlZone", null, -15, 1, 0);
-        Solid<BoxCollider>(crawl, new Vector3(3, 2, 3), true);
+        Shape<BoxCollider>(crawl, new Vector3(3, 2, 3), true);
         crawl.AddComponent<Crawl>();
         var stand = Make("StandZone", null, -15, 1, -4);
-        Solid<BoxCollider>(stand, new Vector3(3, 2, 3), true);
+        Shape<BoxCollider>(stand, new Vector3(3, 2, 3), true);
         stand.AddComponent<Stand>();
         var conveyor = Make("Conveyor", null, 15, 0.5f, 0);
-        Solid<BoxCollider>(conveyor, new Vector3(2, 1, 8), true);
+        Shape<BoxCollider>(conveyor, new Vector3(2, 1, 8), true);
         var belt = conveyor.AddComponent<ConveyorScript>();
         Set(belt, "speed", 2);
         Set(belt, "type", Enum.Parse(belt.GetType().GetNestedType("ConveyorType", BindingFlags.NonPublic), "Regular"));
         if (tutorial)
         {
             var setter = Make("TutorialExtract", null, 0, 1, -10);
-            Solid<BoxCollider>(setter, new Vector3(3, 2, 3), true);
+            Shape<BoxCollider>(setter, new Vector3(3, 2, 3), true);
             setter.AddComponent<TutorialExtractSetter>();
         }
 
@@ -216,7 +217,7 @@ public static class Scenes
         var body = Make("PlayerCollider", player.transform);
         body.tag = "PlayerCollider";
         body.layer = 3;
-        Solid<CapsuleCollider>(body, Vector3.zero);
+        Shape<CapsuleCollider>(body, Vector3.zero);
         var logic = body.AddComponent<PlayerLogic>();
         var groundCheck = Make("GroundCheck", player.transform, 0, -1, 0);
         var orientation = Make("Orientation", player.transform);
@@ -261,9 +262,9 @@ public static class Scenes
         pickUp.isBox = 1 << 11;
         pickUp.isObsticle = 1 << 7;
         pickUp.boxUiCam = boxUiCam;
-        Set(pickUp, "pickUp", InputActionReferenceOf(controls.OnGround.Interact));
-        Set(pickUp, "drop", InputActionReferenceOf(controls.OnGround.Drop));
-        Set(pickUp, "itemThrow", InputActionReferenceOf(controls.OnGround.Throw));
+        Set(pickUp, "pickUp", InputActionReference.Create(controls.OnGround.Interact));
+        Set(pickUp, "drop", InputActionReference.Create(controls.OnGround.Drop));
+        Set(pickUp, "itemThrow", InputActionReference.Create(controls.OnGround.Throw));
         Set(pickUp, "boxHoldAnimator", holdAnimator);
 
         // Boxes and enemies.
@@ -359,11 +360,8 @@ public static class Scenes
         ui.PauseMenu = pause;
         ui.OptionsMenu = options;
         ui.pickUp = pickUp;
-        Set(ui, "menuToggle", InputActionReferenceOf(controls.OnGround.PauseGame));
+        Set(ui, "menuToggle", InputActionReference.Create(controls.OnGround.PauseGame));
     }
-
-    static UnityEngine.InputSystem.InputActionReference InputActionReferenceOf(UnityEngine.InputSystem.InputAction action) =>
-        UnityEngine.InputSystem.InputActionReference.Create(action);
 
     static Image Pointer(string name, Transform parent)
     {
@@ -377,7 +375,7 @@ public static class Scenes
         var box = Make(name, null, position.x, position.y, position.z);
         box.tag = "Box";
         box.layer = 11;
-        Solid<BoxCollider>(box, new Vector3(0.6f, 0.6f, 0.6f));
+        Shape<BoxCollider>(box, new Vector3(0.6f, 0.6f, 0.6f));
         var body = box.AddComponent<Rigidbody>();
         box.AddComponent<Renderer>();
         Set(box.AddComponent<BoxProperties>(), "boxRb", body);
@@ -407,12 +405,12 @@ public static class Scenes
         animated.AddComponent<Animator>();
         var body = Make("Body", animated.transform, 0, 1, 0);
         body.tag = "Enemy";
-        Solid<CapsuleCollider>(body, Vector3.zero).radius = 0.75f;
+        Shape<CapsuleCollider>(body, Vector3.zero).radius = 0.75f;
         var hits = body.AddComponent<HitColDetection>();
         hits.agent = agent;
         hits.health = health;
         var hitbox = Make("AttackHitbox", animated.transform, 0, 1, 1);
-        Solid<BoxCollider>(hitbox, new Vector3(1, 2, 1), true);
+        Shape<BoxCollider>(hitbox, new Vector3(1, 2, 1), true);
         var attack = hitbox.AddComponent<ColDetection>();
         attack.agent = agent;
         agent.collisonHits = attack;
