@@ -19,7 +19,7 @@ namespace UnityEngine
         internal static readonly List<(MonoBehaviour owner, string method, float time)> invokes = new List<(MonoBehaviour, string, float)>();
         internal static readonly List<(string name, Action build)> scenes = new List<(string, Action)>();
         internal static int activeScene = -1;
-        internal static int frameCount;
+        static int frameCount;
         internal static bool inFixedStep;
         static int requestedScene = -1;
         static AsyncOperation loadOperation;
