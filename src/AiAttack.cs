@@ -60,6 +60,7 @@ public class AiAttack : AiState
     public void Exit(AiAgent agent)
     {
         agent.attackHitbox.enabled = false;
+        agent.navMeshAgent.isStopped = false;
         AiChasePlayer.lastPlayerPos = agent.player.position;
         if (agent.enemyAnimator.name.Contains("crawlerZombie"))
         {

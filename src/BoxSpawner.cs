@@ -47,8 +47,8 @@ public class BoxSpawner : MonoBehaviour
     // Game process booleans
     public static bool startBool = false;
     /// <summary>
-    /// Guards the first round so it starts only once; being static, it is shared by all instances
-    /// and outlives scene loads.
+    /// Guards the first round so it starts only once per level; being static, it is shared by all
+    /// instances, so Start sets it back when a level starts.
     /// </summary>
     public static bool tempBool = true;
     /// <summary>
@@ -60,6 +60,8 @@ public class BoxSpawner : MonoBehaviour
     private GameObject[] boxes;
 
     private void Start() {
+        tempBool = true;
+
         // Scaled once here, so every round's timer range is the inspector range times the
         // difficulty multiplier: 60..90 seconds at 1.5 becomes 90..135.
         minDeliveryLength *= Difficulty.timeMultiplier;
@@ -143,6 +145,7 @@ public class BoxSpawner : MonoBehaviour
     }
 
     private void DeliveryCompleted() {
+        TimerManager.TimerInstance.StopTimer();
         deliveryCooldown.StartCooldown();
 
         inProgress = false;

@@ -1,7 +1,8 @@
 /*
  * Opens the shop whenever the kill count lands on a multiple of five, slowing time to a tenth and
  * freeing the cursor; ExitShop undoes this. canBuy is set again only after the count leaves the
- * multiple, so the shop opens once per multiple and not at the starting count of 0.
+ * multiple, so the shop opens once per multiple and not at the starting count of 0; being static,
+ * it is cleared when a level starts.
  */
 using UnityEngine;
 
@@ -11,6 +12,10 @@ public class ShopManager : MonoBehaviour
     [SerializeField] GameObject shopPanel;
 
     private static bool canBuy;
+
+    private void Start() {
+        canBuy = false;
+    }
 
     private void FixedUpdate()  {
         AbleToBuy();

@@ -51,6 +51,13 @@ public class EnemyTests
         Assert.Equal(AiStateId.Chase, State(enemy));
         Game.Do("wait 1.5");
         Assert.Equal(AiStateId.Attack, State(enemy));
+        // Out of reach but in sight it walks again.
+        Player.position = enemy.transform.position + new Vector3(0, 1, 5);
+        Game.Do("wait 0.5");
+        Assert.Equal(AiStateId.Chase, State(enemy));
+        var from = enemy.transform.position;
+        Game.Do("wait 0.5");
+        Assert.True(Vector3.Distance(from, enemy.transform.position) > 0.5f);
         Player.position = new Vector3(0, 1, 12);
         Game.Do("wait 0.5");
         Assert.Equal(AiStateId.Search, State(enemy));

@@ -3,7 +3,6 @@
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Reflection;
 using TMPro;
 using UnityEngine;
 using Xunit;
@@ -41,10 +40,8 @@ public static class Game
         Engine.quit = false;
         Engine.keys.Clear();
         Time.timeScale = 1;
-        BoxSpawner.tempBool = true;
         Login.didLogin = false;
         Difficulty.hardMode = false;
-        typeof(ShopManager).GetField("canBuy", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
         PlayerPrefs.SetFloat("Sens", 0);
         CinemachinePovEx.horizontalSpeed = CinemachinePovEx.verticalSpeed = 10;
         Program.Load(scene);

@@ -132,6 +132,11 @@ public class LevelTests
         }
         Assert.Null(Game.Find("TimerText"));
         Assert.Equal("0/5", Game.Text("ObjectiveNumText"));
+        // After the cooldown the next round's timer runs alone.
+        for (int t = 0; t < 30 && Game.Find("TimerText") == null; t++) Game.Do("wait 0.5");
+        float left = TimerManager.TimerInstance.time;
+        Game.Do("wait 1");
+        Assert.InRange(left - TimerManager.TimerInstance.time, 0.9f, 1.1f);
     }
 
     [Fact]
@@ -182,7 +187,9 @@ public class LevelTests
     [Fact]
     public void Pause_menu_stops_time_until_resumed_and_leads_back_to_the_menu()
     {
-        Game.Load("Test1");
+        MenuTests.Account("paula");
+        Game.Do("click StartButton", "click Level1Button", "wait 0.1");
+        Deliver(Game.Find("box"));
         Game.Do("press Escape");
         Assert.NotNull(Game.Find("PauseMenu"));
         Assert.Equal(0, Time.timeScale);
@@ -195,6 +202,10 @@ public class LevelTests
         Assert.Equal(1, Time.timeScale);
         Game.Do("press Escape", "click PauseMenuButton", "wait 0.1");
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
+        // The next game's first round starts again.
+        Game.Do("click StartButton", "click Level1Button", "wait 0.1");
+        Deliver(Game.Find("box"));
+        Assert.Equal("Objective: W O R K.", Game.Text("ObjectiveText"));
     }
 
     [Fact]
@@ -215,6 +226,14 @@ public class LevelTests
         PlayerLogic.killCount = 10;
         Game.Do("wait 0.1");
         Assert.NotNull(Game.Find("ShopPanel"));
+        // A game lost at 3 kills leaves the retried level's shop closed.
+        Game.Do("click ExitShopButton", "wait 0.5");
+        PlayerLogic.killCount = 3;
+        Game.Do("wait 0.1");
+        Game.Get<PlayerLogic>().curPlayerHp = 0;
+        Game.Do("wait 0.1", "click LoseRetryButton", "wait 0.1");
+        Assert.Equal(1, Time.timeScale);
+        Assert.Null(Game.Find("ShopPanel"));
     }
 
     [Fact]

@@ -13,7 +13,7 @@ public class MenuTests
     static void LogIn(string name, string pass) =>
         Game.Do($"type LoginName {name}", $"type LoginPass {pass}", "click LoginButton", "wait 0.6");
 
-    static void Account(string name)
+    internal static void Account(string name)
     {
         Game.Load("MainMenu", true);
         Register(name, "pw");
