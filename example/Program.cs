@@ -86,6 +86,9 @@ public static class Program
                     field.text = words.Length > 2 ? words[2] : "";
                     field.onEndEdit.Invoke(field.text);
                     break;
+                case "choose":
+                    Named<TMP_Dropdown>(words[1]).value = (int)Number(2);
+                    break;
                 case "slide":
                     Named<Slider>(words[1]).value = Number(2);
                     break;
@@ -116,5 +119,10 @@ public static class Program
         foreach (var r in Object.FindObjectsOfType<Renderer>()) Console.WriteLine($"{r.name} {r.transform.position} {r.material.color}");
         var player = GameObject.FindGameObjectWithTag("Player");
         if (player) Console.WriteLine($"player {player.transform.position}");
+        if (Camera.main)
+        {
+            var facing = Camera.main.transform.forward;
+            Console.WriteLine($"facing yaw {Math.Atan2(facing.x, facing.z) * 180 / Math.PI:F1} pitch {Math.Asin(Math.Clamp(facing.y, -1, 1)) * 180 / Math.PI:F1}");
+        }
     }
 }

@@ -1,4 +1,4 @@
-// The game's three scenes, built from the real components as Unity's scene files would hold them.
+// The game's three scenes and two small ones for the scripts they do not hold, built from the real components as Unity's scene files would hold them.
 using System;
 using System.Reflection;
 using Cinemachine;
@@ -20,6 +20,8 @@ public static class Scenes
         Engine.AddScene("MainMenu", MainMenu);
         Engine.AddScene("BAG-Game", () => Level(true));
         Engine.AddScene("Test1", () => Level(false));
+        Engine.AddScene("Alpha", Alpha);
+        Engine.AddScene("Dropdown", Dropdown);
     }
 
     // Sets a serialized field, private ones too, as the inspector does.
@@ -177,17 +179,20 @@ public static class Scenes
         {
             var table = Make($"Table {i + 1}", null, -6 + 4 * i, 0.5f, 4);
             table.tag = "Table";
+            table.AddComponent<Renderer>();
             Shape<BoxCollider>(table, new Vector3(1.5f, 1, 1.5f));
         }
         for (int i = 0; i < 4; i++)
         {
             var section = Make($"Section {i + 1}", null, -9 + 6 * i, 1, -6);
             section.tag = "Section";
+            section.AddComponent<Renderer>();
             Shape<BoxCollider>(section, new Vector3(3, 2, 3), true);
             section.AddComponent<ObjectiveCollison>();
         }
         var extract = Make("ExtractPoint", null, 0, 1, -14);
         extract.tag = "ExtractPoint";
+        extract.AddComponent<Renderer>();
         Shape<BoxCollider>(extract, new Vector3(3, 2, 3), true);
         extract.AddComponent<ExtractTrigger>();
         Make("SpawnLoc 1", null, -15, 0, 15).tag = "SpawnLoc";
@@ -363,6 +368,55 @@ public static class Scenes
         Set(ui, "menuToggle", InputActionReference.Create(controls.OnGround.PauseGame));
     }
 
+    // The first-person rig with stamina, which the levels do not use.
+    static void Alpha()
+    {
+        var ground = Make("Ground", null, 0, -0.5f, 0);
+        ground.layer = 8;
+        Shape<BoxCollider>(ground, new Vector3(40, 1, 40));
+        var player = Make("Player", null, 0, 1, 0);
+        player.tag = "Player";
+        player.AddComponent<Rigidbody>();
+        Shape<CapsuleCollider>(player, Vector3.zero);
+        player.AddComponent<StaminaController>();
+        var alpha = player.AddComponent<CharacterControllerALPHA>();
+        alpha.pLogic = player.AddComponent<PlayerLogic>();
+        alpha.groundCheck = Make("GroundCheck", player.transform, 0, -1, 0).transform;
+        alpha.groundDistance = 0.3f;
+        alpha.isGround = 1 << 8;
+        alpha.orientation = Make("Orientation", player.transform).transform;
+        alpha.movementSpeed = 4;
+        alpha.sprintSpeed = 8;
+        alpha.groundDrag = 5;
+        alpha.jumpForce = 5;
+        alpha.jumpCooldown = 0.25f;
+        alpha.airMultyplier = 0.4f;
+        var eyes = Make("CameraPos", player.transform, 0, 0.6f, 0);
+
+        var camera = Make("Main Camera", null, 0, 1.6f, 0);
+        camera.tag = "MainCamera";
+        camera.AddComponent<Camera>();
+        var look = camera.AddComponent<MouseLook>();
+        look.playerBody = player.transform;
+        look.orientation = alpha.orientation;
+        look.boxHold = Make("BoxHold", camera.transform, 0, -0.4f, 1.2f).transform;
+        alpha.pLogic.look = look;
+        camera.AddComponent<CamPos>().cameraPosition = eyes.transform;
+        Settings(Ui("OptionsPanel", null));
+    }
+
+    static void Dropdown()
+    {
+        var canvas = Ui("Canvas", null).transform;
+        var sample = canvas.gameObject.AddComponent<DropdownSample>();
+        Set(sample, "text", Text("SelectionText", canvas));
+        Set(sample, "dropdownWithoutPlaceholder", Ui("Plain", canvas).AddComponent<TMP_Dropdown>());
+        var placeholder = Ui("Placeholder", canvas).AddComponent<TMP_Dropdown>();
+        placeholder.value = -1;
+        Set(sample, "dropdownWithPlaceholder", placeholder);
+        Click("ShowButton", canvas, sample.OnButtonClick);
+    }
+
     static Image Pointer(string name, Transform parent)
     {
         var image = Ui(name, parent).AddComponent<Image>();
@@ -403,6 +457,7 @@ public static class Scenes
         Set(health, "agent", agent);
         var animated = Make(model, root.transform);
         animated.AddComponent<Animator>();
+        animated.AddComponent<Renderer>();
         var body = Make("Body", animated.transform, 0, 1, 0);
         body.tag = "Enemy";
         Shape<CapsuleCollider>(body, Vector3.zero).radius = 0.75f;

@@ -1,7 +1,8 @@
 /*
  * Keeps the look sensitivity in step between a slider, a text field and the static sens value. It
  * stores the value under the Sens key in PlayerPrefs and, on apply, pushes it to both Cinemachine
- * POV speeds. Start loads the stored value into the field and the slider.
+ * POV speeds and both MouseLook sensitivities. Start loads the stored value into the field and the
+ * slider.
  */
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -53,6 +54,8 @@ public class SettingsManagger : MonoBehaviour
     public void ApplyOptionChanges() {
         CinemachinePovEx.horizontalSpeed = sens;
         CinemachinePovEx.verticalSpeed = sens;
+        MouseLook.sensX = sens;
+        MouseLook.sensY = sens;
         Debug.Log(sens);
     }
 

@@ -1,6 +1,8 @@
 // Stand-in for Unity's Time, Debug, Cursor, Screen, Application, PlayerPrefs and legacy Input.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
 using System.Linq;
 
 namespace UnityEngine
@@ -39,11 +41,24 @@ namespace UnityEngine
         public static void Quit() => Engine.quit = true;
     }
 
+    // Kept on disk for the next start, a "key=value" line each, read on first use.
     public static class PlayerPrefs
     {
-        static readonly Dictionary<string, float> floats = new Dictionary<string, float>();
-        public static float GetFloat(string key) => floats.TryGetValue(key, out var value) ? value : 0f;
-        public static void SetFloat(string key, float value) => floats[key] = value;
+        static readonly string path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "UnityStandIn", "PlayerPrefs.txt");
+        static Dictionary<string, float> floats;
+
+        static Dictionary<string, float> Floats => floats ??= File.Exists(path)
+            ? File.ReadAllLines(path).Select(line => line.Split('=')).ToDictionary(pair => pair[0], pair => float.Parse(pair[1], CultureInfo.InvariantCulture))
+            : new Dictionary<string, float>();
+
+        public static float GetFloat(string key) => Floats.TryGetValue(key, out var value) ? value : 0f;
+
+        public static void SetFloat(string key, float value)
+        {
+            Floats[key] = value;
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            File.WriteAllLines(path, floats.Select(pair => pair.Key + "=" + pair.Value.ToString(CultureInfo.InvariantCulture)));
+        }
     }
 
     public enum KeyCode { A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, Space, LeftShift, Escape, Mouse0 }
