@@ -464,8 +464,8 @@ public static class Scenes
         var hits = body.AddComponent<HitColDetection>();
         hits.agent = agent;
         hits.health = health;
-        var hitbox = Make("AttackHitbox", animated.transform, 0, 1, 1);
-        Shape<BoxCollider>(hitbox, new Vector3(1, 2, 1), true);
+        var hitbox = Make("AttackHitbox", animated.transform, 0, 1, 1.15f);
+        Shape<BoxCollider>(hitbox, new Vector3(1, 2, 1.3f), true);
         var attack = hitbox.AddComponent<ColDetection>();
         attack.agent = agent;
         agent.collisonHits = attack;
