@@ -1,4 +1,5 @@
-// The game's three scenes and two small ones for the scripts they do not hold, built from the real components as Unity's scene files would hold them.
+// The game's three scenes and two small ones for the scripts they do not hold, built from the real
+// components as Unity's scene files would hold them.
 using System;
 using System.Reflection;
 using Cinemachine;

@@ -131,9 +131,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random random = new System.Random();
-
-        public static void InitState(int seed) => random = new System.Random(seed);
+        static readonly System.Random random = new System.Random();
 
         // Both ends included.
         public static float Range(float min, float max) => min + (max - min) * (random.Next(16777217) / 16777216f);
