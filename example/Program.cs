@@ -93,6 +93,7 @@ public static class Program
                     Named<Slider>(words[1]).value = Number(2);
                     break;
                 case "click":
+                    Frames(frame);
                     Named<Button>(words[1]).onClick.Invoke();
                     break;
                 case "show":

@@ -153,7 +153,7 @@ public static class Scenes
         var slider = Ui("SensSlider", panel.transform).AddComponent<Slider>();
         var input = Ui("SensInput", panel.transform).AddComponent<TMP_InputField>();
         slider.onValueChanged.AddListener(value => settings.ChangeInputValue());
-        input.onEndEdit.AddListener(text => settings.ReadStringInputSens());
+        input.onValueChanged.AddListener(text => settings.ReadStringInputSens());
         input.onEndEdit.AddListener(text => settings.ChangeSliderValue());
         Click("ApplyButton", panel.transform, settings.ApplyOptionChanges);
         Click("SaveButton", panel.transform, settings.SaveSettings);

@@ -102,13 +102,16 @@ public class MenuTests
     public void Sensitivity_follows_the_field_and_slider_and_is_applied_and_saved()
     {
         Game.Load("MainMenu", true);
+        PlayerPrefs.SetFloat("Sens", 24);
+        Program.Load("MainMenu");
+        Assert.Equal(24, SettingsManagger.sens);
         Game.Do("type SensInput 42");
         Assert.Equal(42, Game.Find("SensSlider").GetComponent<Slider>().value);
         Game.Do("slide SensSlider 30");
         Assert.Equal("30", Game.Find("SensInput").GetComponent<TMP_InputField>().text);
         Game.Do("click ApplyButton", "click SaveButton");
-        Assert.Equal(42, CinemachinePovEx.horizontalSpeed);
-        Assert.Equal(42, PlayerPrefs.GetFloat("Sens"));
+        Assert.Equal(30, CinemachinePovEx.horizontalSpeed);
+        Assert.Equal(30, PlayerPrefs.GetFloat("Sens"));
         Assert.Equal("Settings saved!", Game.Text("PopUpWindowText"));
     }
 

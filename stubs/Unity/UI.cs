@@ -75,8 +75,20 @@ namespace TMPro
 
     public class TMP_InputField : Behaviour
     {
-        public string text = "";
+        string current = "";
+        public UnityEvent<string> onValueChanged { get; } = new UnityEvent<string>();
         public UnityEvent<string> onEndEdit { get; } = new UnityEvent<string>();
+
+        public string text
+        {
+            get => current;
+            set
+            {
+                if (current == value) return;
+                current = value;
+                onValueChanged.Invoke(value);
+            }
+        }
     }
 
     public class TMP_Dropdown : Behaviour
