@@ -47,6 +47,8 @@ public class Login : MonoBehaviour
 
     public async void LoginClick()
     {
+        // no answer yet
+        RestAPI.loginCode = 0;
         // login
         StartCoroutine(RestAPI.Instance.LogIn(LoginName.text, LoginPass.text));
         // get the username to get the stats from the database
@@ -56,8 +58,11 @@ public class Login : MonoBehaviour
 
     private async Task CodeCheck()
     {
-        // wait a little so it has time to recieve the data
-        await Task.Delay(300);
+        // wait until the answer has come
+        while (RestAPI.loginCode == 0)
+        {
+            await Task.Delay(300);
+        }
         CheckCode();
     }
 

@@ -17,6 +17,8 @@ public class Regis : MonoBehaviour
     [SerializeField] private GameObject TitlePanel;
     public async void RegisClick()
     {
+        // no answer yet
+        RestAPI.regisCode = 0;
         // register
         StartCoroutine(RestAPI.Instance.Register(RegisName.text, RegisPass.text));
         await CodeCheck();
@@ -25,8 +27,11 @@ public class Regis : MonoBehaviour
 
     private async Task CodeCheck()
     {
-        // wait a little so it has time to recieve the data
-        await Task.Delay(300);
+        // wait until the answer has come
+        while (RestAPI.regisCode == 0)
+        {
+            await Task.Delay(300);
+        }
         CheckCode();
     }
 

@@ -125,7 +125,7 @@ public class RestAPI : MonoBehaviour
 
             if (www.result != UnityWebRequest.Result.Success)
             {
-                updateCode = System.Convert.ToInt32(www.downloadHandler.text); // save feedback code from PHP file
+                updateCode = int.TryParse(www.downloadHandler.text, out int code) ? code : 4; // save feedback code from PHP file, 4 when none came
                 Debug.Log(updateCode);
             }
             else
@@ -155,7 +155,7 @@ public class RestAPI : MonoBehaviour
 
             if (www.result != UnityWebRequest.Result.Success)
             {
-                loginCode = System.Convert.ToInt32(www.downloadHandler.text); // save feedback code from PHP file
+                loginCode = int.TryParse(www.downloadHandler.text, out int code) ? code : 4; // save feedback code from PHP file, 4 when none came
                 Debug.LogError(www.error);
             }
             else
@@ -186,7 +186,7 @@ public class RestAPI : MonoBehaviour
 
             if (www.result != UnityWebRequest.Result.Success)
             {
-                regisCode = System.Convert.ToInt32(www.downloadHandler.text); // save feedback code from PHP file
+                regisCode = int.TryParse(www.downloadHandler.text, out int code) ? code : 4; // save feedback code from PHP file, 4 when none came
                 Debug.Log(regisCode);
             }
             else
@@ -218,7 +218,7 @@ public class RestAPI : MonoBehaviour
 
             if (www.result != UnityWebRequest.Result.Success)
             {
-                scoreCode = System.Convert.ToInt32(www.downloadHandler.text); // save feedback code from PHP file
+                scoreCode = int.TryParse(www.downloadHandler.text, out int code) ? code : 4; // save feedback code from PHP file, 4 when none came
                 Debug.Log(scoreCode);
             }
             else

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using TMPro;
 using UnityEngine.SceneManagement;
@@ -98,9 +99,15 @@ public class ScoreManager : MonoBehaviour
     }
     public void LoadScore()
     {
-            StartCoroutine(RestAPI.Instance.GetUserData(RestAPI.getDataURL, Login.loggedinName));
+        StartCoroutine(LoadScoreTexts());
+
+        // the texts are written once the user's data has come
+        IEnumerator LoadScoreTexts()
+        {
+            yield return StartCoroutine(RestAPI.Instance.GetUserData(RestAPI.getDataURL, Login.loggedinName));
             highScore1Text.text = string.Format("HighScore: {0}", highScore1);
             highScore2Text.text = string.Format("HighScore: {0}", highScore2);
-        Debug.Log(string.Format("{0} , {1}", highScore1, highScore2));
+            Debug.Log(string.Format("{0} , {1}", highScore1, highScore2));
+        }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 public class UpdateStats : MonoBehaviour
@@ -10,10 +11,15 @@ public class UpdateStats : MonoBehaviour
     /// </summary>
     public void UpdateStatsClick()
     {
-        // update the stats for the user logged in
-        StartCoroutine(RestAPI.Instance.UpdateStats(Login.loggedinName, ScoreManager.highScore1, ScoreManager.highScore2));
+        StartCoroutine(UpdateThenRefresh());
 
-        // refresh the stats to be used
-        StartCoroutine(RestAPI.Instance.GetUserData(RestAPI.getDataURL, Login.loggedinName));
+        IEnumerator UpdateThenRefresh()
+        {
+            // update the stats for the user logged in
+            yield return StartCoroutine(RestAPI.Instance.UpdateStats(Login.loggedinName, ScoreManager.highScore1, ScoreManager.highScore2));
+
+            // then refresh the stats to be used
+            yield return StartCoroutine(RestAPI.Instance.GetUserData(RestAPI.getDataURL, Login.loggedinName));
+        }
     }
 }

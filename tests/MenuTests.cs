@@ -30,6 +30,14 @@ public class MenuTests
         Assert.Equal("Username is taken!", Game.Text("PopUpText"));
         Register("", "pw");
         Assert.Equal("Something went wrong!", Game.Text("PopUpText"));
+        // A late answer is waited for, and a failed request reads as going wrong.
+        Register("rose", "pw");
+        RestAPI.registerURL = Game.Late(RestAPI.registerURL);
+        Game.Do("type RegisName rose", "click RegisterButton", "wait 1.2");
+        Assert.Equal("Username is taken!", Game.Text("PopUpText"));
+        RestAPI.registerURL = Game.Closed();
+        Register("rudi", "pw");
+        Assert.Equal("Something went wrong!", Game.Text("PopUpText"));
     }
 
     [Fact]
@@ -45,6 +53,15 @@ public class MenuTests
         Assert.Equal("Login successful!", Game.Text("PopUpText"));
         Assert.NotNull(Game.Find("TitlePanel"));
         Assert.Null(Game.Find("LoginPanel"));
+        // A late answer is waited for, and a failed request reads as going wrong, not as the last login.
+        Game.Do("click LogoutButton", "type LoginName lena", "type LoginPass bad");
+        RestAPI.loginURL = Game.Late(RestAPI.loginURL);
+        Game.Do("click LoginButton", "wait 1.2");
+        Assert.Equal("Wrong password/username!", Game.Text("PopUpText"));
+        RestAPI.loginURL = Game.Closed();
+        Game.Do("type LoginPass pw", "click LoginButton", "wait 0.6");
+        Assert.Equal("Something went wrong/User doesn't exist!", Game.Text("PopUpText"));
+        Assert.False(Login.didLogin);
     }
 
     [Fact]
@@ -66,9 +83,12 @@ public class MenuTests
         Game.Do("click UpdateScoreButton", "wait 0.3");
         Assert.Equal(1, RestAPI.scoreCode);
         ScoreManager.highScore1 = ScoreManager.highScore2 = 0;
-        Game.Do("click ScoresButton", "wait 0.3", "click ScoresButton");
+        Game.Do("click ScoresButton", "wait 0.3");
         Assert.Equal("HighScore: 300", Game.Text("HighScore1Text"));
         Assert.Equal("HighScore: 40", Game.Text("HighScore2Text"));
+        RestAPI.scoreURL = Game.Closed();
+        Game.Do("click UpdateScoreButton", "wait 0.3");
+        Assert.Equal(4, RestAPI.scoreCode);
     }
 
     [Fact]
@@ -76,11 +96,17 @@ public class MenuTests
     {
         Account("stan");
         ScoreManager.highScore1 = 77;
-        Game.Do("click StartButton", "wait 0.3");
+        // The refresh waits for the upload, however late it answers.
+        RestAPI.updateScoreURL = Game.Late(RestAPI.updateScoreURL);
+        Game.Do("click StartButton", "wait 1");
         Assert.NotNull(Game.Find("LevelSelect"));
+        Assert.Equal(77, ScoreManager.highScore1);
         ScoreManager.highScore1 = 0;
         Game.Do("click ScoresButton", "wait 0.3");
         Assert.Equal(77, ScoreManager.highScore1);
+        RestAPI.updateScoreURL = Game.Closed();
+        Game.Do("click StartButton", "wait 0.3");
+        Assert.Equal(4, RestAPI.updateCode);
     }
 
     [Fact]
