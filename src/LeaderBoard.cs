@@ -20,9 +20,7 @@ public class LeaderBoard : MonoBehaviour
         if (refreshed)
         {
             ClearScores();
-            // get the leaderboard again
-            StartCoroutine(RestAPI.Instance.GetLeaderBoard(RestAPI.getUsersURL));
-            // wait before continueing to put the scores in the leaderboard
+            // put the new scores in the leaderboard, then wait for the next refresh
             StartCoroutine(RefreshLeaderBoard(refreshTime));
         }
     }
@@ -32,6 +30,8 @@ public class LeaderBoard : MonoBehaviour
         refreshed = false;
         LeaderBoardShowScores();
         yield return new WaitForSeconds(time);
+        // get the leaderboard again
+        yield return StartCoroutine(RestAPI.Instance.GetLeaderBoard(RestAPI.getUsersURL));
         Debug.Log("Refreshed!");
         refreshed = true;
     }
