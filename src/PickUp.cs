@@ -71,7 +71,7 @@ public class PickUp : MonoBehaviour
 
         if (inRange && !isBlocked)
         {
-            if (!pickedUp && hit.transform.gameObject.tag == "Box")
+            if (!pickedUp && !UiHandler.isMenuOpen && hit.transform.gameObject.tag == "Box")
             {
                 pickedUp = true;
 

@@ -92,7 +92,10 @@ public class LevelTests
     {
         Game.Load("Test1");
         var box = Game.Find("box");
-        PickUpStartBox();
+        // A press while the pause menu is open picks nothing up and blocks no later pick-up.
+        Game.Do("hold W 0.5", "look -270 -40", "wait 0.1", "press Escape", "press E", "press Escape");
+        Assert.False(PickUp.pickedUp);
+        Game.Do("press E", "wait 0.1");
         Assert.True(PickUp.pickedUp);
         Assert.Equal("BoxHold", box.transform.parent.name);
         Assert.True(Game.Find("DeliveryPointer").GetComponent<Image>().enabled);
