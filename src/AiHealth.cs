@@ -21,7 +21,7 @@ public class AiHealth : MonoBehaviour
     public void TakeDamage(float amount)
     {
         currentHealth -= amount;
-        if(currentHealth <= 0f)
+        if(currentHealth <= 0f && currentHealth + amount > 0f) // only the blow that brings it to zero
         {
             Die(agent);
         }

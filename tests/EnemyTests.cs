@@ -89,6 +89,10 @@ public class EnemyTests
         Assert.Equal(20, enemy.GetComponent<AiHealth>().currentHealth);
         Assert.Equal(AiStateId.Stunned, State(enemy));
         Assert.True(box.GetComponent<Rigidbody>().velocity.z > 3);
+        // Two boxes that land in the same frame kill it once.
+        var second = Object.Instantiate(box);
+        second.transform.position = enemy.transform.position + new Vector3(1.5f, 1, 0);
+        second.GetComponent<Rigidbody>().velocity = new Vector3(-10, 0, 0);
         Hit(box, enemy);
         Assert.False(enemy);
         Assert.InRange(ScoreManager.score - score, 100, 349);
