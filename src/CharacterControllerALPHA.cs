@@ -197,7 +197,7 @@ public class CharacterControllerALPHA : MonoBehaviour
 
     void Sprint()
     {
-        if (Input.GetKey(sprintKey))
+        if (Input.GetKey(sprintKey) && staminaController.playerFuel > 0f)
         {
             isSprinting = true;
         }

@@ -21,6 +21,11 @@ public class SmallSceneTests
         Assert.True(stamina.playerFuel > fuel);
         Game.Do("press Space", "wait 0.2");
         Assert.True(player.position.y > 1.3f);
+        // With the fuel spent, the sprint key still walks.
+        Game.Do("wait 1", "hold LeftShift 6");
+        float z = player.position.z;
+        Game.Do("hold S,LeftShift 1");
+        Assert.True(z - player.position.z > 2);
     }
 
     [Fact]
