@@ -35,7 +35,7 @@ public class HealthDisplay : MonoBehaviour
             if(playerHp > 0.6f) { // Changes the letter according to the HP value
                 healthText.text = "O _ O";
             }
-            else if (playerHp <= 0.6f && playerHp > 0.4f) {
+            else if (playerHp <= 0.6f && playerHp > 0.2f) {
                 healthText.text ="- _ -";
             }
             else if (playerHp <= 0.2f) {

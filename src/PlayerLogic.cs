@@ -27,7 +27,7 @@ public class PlayerLogic : MonoBehaviour
 
     void Update()
     {
-        if (curPlayerHp <= 0)
+        if (curPlayerHp <= 0 && playerAlive)
         {
             if (SceneManager.GetActiveScene().name != "MainMenu")
             {

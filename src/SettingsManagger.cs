@@ -34,7 +34,10 @@ public class SettingsManagger : MonoBehaviour
 
     public void ReadStringInputSens() {
         // Values up to 100 are accepted. Above 100 the field shows the last accepted sens again,
-        // so typing 150 brings back the previous value.
+        // so typing 150 brings back the previous value. An empty or non-numeric text is left alone.
+        if(!float.TryParse(sensInput.text, out _)) {
+            return;
+        }
         if(float.Parse(sensInput.text) <= 100) {
             sens = float.Parse(sensInput.text);
         }
