@@ -17,6 +17,7 @@ public static class Game
 {
     static ApiServer.Server server;
     static int port;
+    static readonly HttpClient http = new HttpClient();
 
     // Menu scenes run paced, since their requests and delays take real time.
     public static void Load(string scene, bool paced = false)
@@ -65,7 +66,7 @@ public static class Game
     // Forwards each request to url and hands its answer back 0.6 s late, as a slow web API would.
     public static string Late(string url)
     {
-        string address = Closed();
+        string address = $"http://localhost:{FreePort()}/";
         var listener = new HttpListener();
         listener.Prefixes.Add(address);
         listener.Start();
@@ -83,8 +84,6 @@ public static class Game
         });
         return address;
     }
-
-    static readonly HttpClient http = new HttpClient();
 
     public static void Do(params string[] commands)
     {
