@@ -94,7 +94,7 @@ public class CharacterCon : MonoBehaviour
     public void PlayerInput()
     {
         //gets the Vector2 from the input manager
-        Vector2 input = (Vector2)inputMgr.GetPlayerMovement();
+        Vector2 input = inputMgr.GetPlayerMovement();
 
         //conversting the input to a vector 3. updatim .y to 0 because thats what would cause the player move to slow down
         moveDir = new Vector3(input.x, 0, input.y);
