@@ -50,7 +50,7 @@ public class BoxSpawner : MonoBehaviour
     /// Guards the first round so it starts only once per level; being static, it is shared by all
     /// instances, so Start sets it back when a level starts.
     /// </summary>
-    public static bool tempBool = true;
+    public static bool firstRound = true;
     /// <summary>
     /// spawningComplete turns true only after a round's last box spawns. inProgress runs from round
     /// start until completion or failure. Together they gate the next round in Update.
@@ -60,7 +60,7 @@ public class BoxSpawner : MonoBehaviour
     private GameObject[] boxes;
 
     private void Start() {
-        tempBool = true;
+        firstRound = true;
 
         // Scaled once here, so every round's timer range is the inspector range times the
         // difficulty multiplier: 60..90 seconds at 1.5 becomes 90..135.
@@ -91,11 +91,11 @@ public class BoxSpawner : MonoBehaviour
             StartCoroutine(SpawnBox(boxSpawnInterval, boxPrefab));
         }
 
-        if(startBool == true && tempBool) {
+        if(startBool == true && firstRound) {
             objectiveText.text = "Objective: W O R K.";
             Debug.Log(boxPrefab);
             StartCoroutine(SpawnBox(boxSpawnInterval, boxPrefab));
-            tempBool = false;
+            firstRound = false;
         }
 
         // Requires inProgress, so the timer running out between rounds does not fine the player.

@@ -23,7 +23,7 @@ public class EnemySpawner : MonoBehaviour
     GameObject[] spawner;
     private Vector3 spawnLocation;
     private int rndSpawn;
-    private bool tempBool = true;
+    private bool firstWave = true;
     private bool waveDone;
     [SerializeField] private int enemyCount;
     [SerializeField] private int maxRndEnemyCount;
@@ -49,9 +49,9 @@ public class EnemySpawner : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(BoxSpawner.startBool == true && tempBool == true) {
+        if(BoxSpawner.startBool == true && firstWave == true) {
             StartCoroutine(SpawnEnemy(enemySpawnInterval, enemyPrefs));
-            tempBool = false;
+            firstWave = false;
         }
         else if(waveDone == true) {
             // SpawnEnemy clears waveDone before its first yield, so one done flag starts one wave.

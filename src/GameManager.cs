@@ -27,7 +27,7 @@ public class GameManager : MonoBehaviour
         ScoreManager.currency = 0;
         ScoreManager.score = 0;
         BoxSpawner.startBool = false;
-        BoxSpawner.tempBool = true;
+        BoxSpawner.firstRound = true;
         PlayerLogic.killCount = 0;
     }
     public void Victory()
@@ -39,7 +39,7 @@ public class GameManager : MonoBehaviour
         Cursor.visible = true;
         Time.timeScale = 0f;
         BoxSpawner.startBool = false;
-        BoxSpawner.tempBool = true;
+        BoxSpawner.firstRound = true;
         PlayerLogic.killCount = 0;
         ExtractTrigger.tutorialExtract = false;
     }
